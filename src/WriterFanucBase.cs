@@ -106,16 +106,16 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           command.AddParameter((Entity) VncHelper.CreateCommand("G43"));
           // The register index comes from the VncId parameter of the command that was passed in.
           command.AddParameter((Entity) VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", NCListModelHelper.GetCommandParameterValue(toolRegisterCommand, "VncId"))));
-          // The Z move of -0.01 is incremental because G91 is active in the same block. The G90
-          // that follows restores absolute positioning for every later block, so the order of
-          // these two commands must be kept.
+          // The Z move of -0.01 is incremental because G91 is active in its block. The G90 block
+          // that follows restores absolute positioning for every later block.
           command.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, "-0.01"));
           commands.Add(command);
-          commands.Add(VncHelper.CreateCommand("G90"));
           // Feed is set to double.MaxValue, a value no real feedrate equals. The stored feed
           // therefore no longer matches any feed that follows.
           execContext.Technology.F.Value = double.MaxValue;
-          return WriterBase.WriteCommandsToSingleBlock(vncContainer, commands);
+          if (!WriterBase.WriteCommandsToSingleBlock(vncContainer, commands))
+            return false;
+          return WriterBase.WriteCommandAsSingleBlock(vncContainer, VncHelper.CreateCommand("G90"));
         }
 
         public static bool WriteToolLengthCompensationOnToMovement(

@@ -65,7 +65,7 @@ namespace JALBETRA.PostProcessor.Tests
         public void ToolLengthCompensationOnWritesIncrementalStepThenG90()
         {
             Assert.True(WriterFanucBase.WriteToolLengthCompensationOn(this.vncContainer, this.execContext, this.toolRegisterCommand));
-            Assert.Equal(new List<string>() { "G00(G91, G43, tool_length_register(index=5), Z=-0.01) G90" }, this.written());
+            Assert.Equal(new List<string>() { "G00(G91, G43, tool_length_register(index=5), Z=-0.01)", "G90" }, this.written());
         }
 
         [Fact]
