@@ -28,24 +28,24 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           if (ncMovement == null)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextActiveBlockIsNull);
           List<string> parameters = new List<string>();
-          VncHelper.AddXYZParameters(execContext, (INCMovement) ncMovement, parameters);
+          VncHelper.AddXYZParameters(execContext, ncMovement, parameters);
           // When the movement changes no X, Y or Z value, no block is written and the call still
           // reports success.
           if (parameters.Count == 0)
             return true;
           Command command1 = VncHelper.CreateCommand("G00");
           Command command2 = VncHelper.CreateCommand("G43");
-          if (!command1.AddParameter((Entity) command2))
+          if (!command1.AddParameter(command2))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandAddParameterError);
           // The length register index is read from the current technology, not from the movement.
           Command command3 = VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
-          command1.AddParameter((Entity) command3);
+          command1.AddParameter(command3);
           if (!VncHelper.AddParameters(execContext, command1, parameters))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandAddParameterError);
           SingleBlock singleBlock = new SingleBlock();
           if (!singleBlock.AddCommand(command1))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NCBlockAddCommandError);
-          return vncContainer.AddBlock((Block) singleBlock);
+          return vncContainer.AddBlock(singleBlock);
         }
 
         public static bool WriteG01WithRadiusCompensation(
@@ -60,7 +60,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           if (ncMovement == null)
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NcMovementIsNull);
           List<string> parameters = new List<string>();
-          VncHelper.AddXYZParameters(execContext, (INCMovement) ncMovement, parameters);
+          VncHelper.AddXYZParameters(execContext, ncMovement, parameters);
           // When there are no axis changes, nothing is written, including no compensation and no
           // feed.
           if (parameters.Count == 0)
@@ -78,7 +78,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             List<string> stringList = new List<string>();
             stringList.Add(VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
             Command command2 = VncHelper.CreateCommand("tool_radius_register", stringList);
-            command1.AddParameter((Entity) command2);
+            command1.AddParameter(command2);
           }
           if (!VncHelper.AddParameters(execContext, command1, parameters))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandAddParameterError);
@@ -86,9 +86,9 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           if (!singleBlock.AddCommand(command1))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NCBlockAddCommandError);
           // A feed failure leaves the block unwritten and returns false.
-          if (!VncHelper.AddFeedrate(vncContainer, execContext, singleBlock, (INCMovement) ncMovement))
+          if (!VncHelper.AddFeedrate(vncContainer, execContext, singleBlock, ncMovement))
             return false;
-          return vncContainer.AddBlock((Block) singleBlock);
+          return vncContainer.AddBlock(singleBlock);
         }
 
         public static bool WriteToolLengthCompensationOn(
@@ -102,10 +102,10 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
           List<Command> commands = new List<Command>();
           Command command = VncHelper.CreateCommand("G00");
-          command.AddParameter((Entity) VncHelper.CreateCommand("G91"));
-          command.AddParameter((Entity) VncHelper.CreateCommand("G43"));
+          command.AddParameter(VncHelper.CreateCommand("G91"));
+          command.AddParameter(VncHelper.CreateCommand("G43"));
           // The register index comes from the VncId parameter of the command that was passed in.
-          command.AddParameter((Entity) VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", NCListModelHelper.GetCommandParameterValue(toolRegisterCommand, "VncId"))));
+          command.AddParameter(VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", NCListModelHelper.GetCommandParameterValue(toolRegisterCommand, "VncId"))));
           // The Z move of -0.01 is incremental because G91 is active in its block. The G90 block
           // that follows restores absolute positioning for every later block.
           command.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, "-0.01"));
@@ -128,8 +128,8 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           if (execContext == null)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
           Command command = VncHelper.CreateCommand("G00");
-          command.AddParameter((Entity) VncHelper.CreateCommand("G43"));
-          command.AddParameter((Entity) VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", NCListModelHelper.GetCommandParameterValue(toolRegisterCommand, "VncId"))));
+          command.AddParameter(VncHelper.CreateCommand("G43"));
+          command.AddParameter(VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", NCListModelHelper.GetCommandParameterValue(toolRegisterCommand, "VncId"))));
           // ActiveBlock must be an INCMovement here; otherwise reading Z fails.
           INCMovement activeBlock = execContext.ActiveBlock as INCMovement;
           command.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, ConvertHelper.DoubleToString(activeBlock.Z.Value, execContext.GetDoubleToStringConvertFormatByKey("XYZ"))));
@@ -149,7 +149,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // Nothing is written unless the register is a center reference and its index differs
           // from the active tool number. A center register that matches the tool number is left as
           // it is.
-          if (toolRegister.PofId != "center" || toolRegister.VncId == ((INCTool) activeTool).Number.ToString())
+          if (toolRegister.PofId != "center" || toolRegister.VncId == activeTool.Number.ToString())
             return true;
           List<Command> commands = new List<Command>();
           int result;
@@ -166,8 +166,8 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // Example: with an offset of 200, register 5 and tool 3, this writes ##205 = ##203 -
           // cornerRadius. The center register is derived from the tool's own register minus the
           // corner radius.
-          string parameterName = string.Format("##{0}", (object) (registerNumberTipToCenter + result));
-          string parameterValue = string.Format("##{0} - {1}", (object) (registerNumberTipToCenter + ((INCTool) activeTool).Number), (object) ConvertHelper.DoubleToString(activeTool.CornerRadius));
+          string parameterName = string.Format("##{0}", registerNumberTipToCenter + result);
+          string parameterValue = string.Format("##{0} - {1}", registerNumberTipToCenter + activeTool.Number, ConvertHelper.DoubleToString(activeTool.CornerRadius));
           Command command = VncHelper.CreateCommand("#", VncHelper.CreateVncNetParameterText(parameterName, parameterValue));
           commands.Add(command);
           return WriterBase.WriteCommandsToSingleBlock(vncContainer, commands);
@@ -180,13 +180,13 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           if (execContext == null)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
           Command command1 = VncHelper.CreateCommand("G00");
-          command1.AddParameter((Entity) VncHelper.CreateCommand("G91"));
+          command1.AddParameter(VncHelper.CreateCommand("G91"));
           Command command2 = WriterBase.CreateRtcpOnCommand();
           // The length register comes from the first position of the active job, which must be an
           // INCOperation.
           execContext.Technology.ToolRegister = (execContext.ActiveJob as INCOperation).FirstPosition.Technology.ToolRegister;
           command2.AddParameter(VncHelper.CreateVncNetParameterText("tool_length_register", execContext.Technology.ToolRegister.VncId));
-          command1.AddParameter((Entity) command2);
+          command1.AddParameter(command2);
           command1.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, "-0.01"));
           // RTCP state, feed and move mode are changed only after the activation block was
           // written. If that write fails, the context is left untouched.
@@ -211,7 +211,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           Command command2 = WriterBase.CreateRtcpOnCommand();
           execContext.Technology.ToolRegister = (execContext.ActiveJob as INCOperation).FirstPosition.Technology.ToolRegister;
           command2.AddParameter(VncHelper.CreateVncNetParameterText("tool_length_register", execContext.Technology.ToolRegister.VncId));
-          command1.AddParameter((Entity) command2);
+          command1.AddParameter(command2);
           // Unlike the G91 variant, the state is switched before the block is written, so it is
           // already ON even when the write fails.
           execContext.Rtcp.State = NCRtcpState.ON;
@@ -229,8 +229,8 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
           // RTCP off and the tool register cancel are combined into one block.
           Command command = VncHelper.CreateCommand("combine");
-          command.AddParameter((Entity) WriterBase.CreateRtcpOffCommand());
-          command.AddParameter((Entity) VncHelper.CreateCommand("tool_register_off"));
+          command.AddParameter(WriterBase.CreateRtcpOffCommand());
+          command.AddParameter(VncHelper.CreateCommand("tool_register_off"));
           SingleBlock singleBlock = new SingleBlock();
           if (!singleBlock.AddCommand(command))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + ": " + Strings.NCBlockAddCommandError);
@@ -239,10 +239,10 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           execContext.ClearRotaryAxisExecContext();
           execContext.ClearToolRegisterExecContext();
           execContext.Rtcp.State = NCRtcpState.OFF;
-          PropertyHelper.SetCurrentFrame(execContext, (INCCommand) null);
+          PropertyHelper.SetCurrentFrame(execContext, null);
           // The move mode returns to Fix once RTCP is off.
           PropertyHelper.SetSimultaneousMovementMode(execContext, RtcpMoveMode.Fix.ToString());
-          return vncContainer.AddBlock((Block) singleBlock);
+          return vncContainer.AddBlock(singleBlock);
         }
 
         public static bool WriteFrame(
@@ -410,7 +410,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           SingleBlock singleBlock = new SingleBlock();
           if (!singleBlock.AddCommand(command1))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NCBlockAddCommandError);
-          return vncContainer.AddBlock((Block) singleBlock);
+          return vncContainer.AddBlock(singleBlock);
         }
     }
 }
