@@ -33,17 +33,17 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // reports success.
           if (parameters.Count == 0)
             return true;
-          Command command1 = VncHelper.CreateCommand("G00");
-          Command command2 = VncHelper.CreateCommand("G43");
-          if (!command1.AddParameter(command2))
+          Command g00Command = VncHelper.CreateCommand("G00");
+          Command g43Command = VncHelper.CreateCommand("G43");
+          if (!g00Command.AddParameter(g43Command))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandAddParameterError);
           // The length register index is read from the current technology, not from the movement.
-          Command command3 = VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
-          command1.AddParameter(command3);
-          if (!VncHelper.AddParameters(execContext, command1, parameters))
+          Command lengthRegisterCommand = VncHelper.CreateCommand("tool_length_register", VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
+          g00Command.AddParameter(lengthRegisterCommand);
+          if (!VncHelper.AddParameters(execContext, g00Command, parameters))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandAddParameterError);
           SingleBlock singleBlock = new SingleBlock();
-          if (!singleBlock.AddCommand(command1))
+          if (!singleBlock.AddCommand(g00Command))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NCBlockAddCommandError);
           return vncContainer.AddBlock(singleBlock);
         }
@@ -65,8 +65,8 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // feed.
           if (parameters.Count == 0)
             return true;
-          Command command1 = VncHelper.CreateCommand("G01");
-          VncHelper.AddRadiusCompensation(execContext, command1);
+          Command g01Command = VncHelper.CreateCommand("G01");
+          VncHelper.AddRadiusCompensation(execContext, g01Command);
           // The radius register is added only when compensation is active after
           // AddRadiusCompensation has run.
           if (execContext.Active2DCompState.State != NCCompensation2DMode.OFF)
@@ -77,13 +77,13 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             execContext.Technology.ToolRegister = (execContext.ActiveJob as INCOperation).FirstPosition.Technology.ToolRegister;
             List<string> stringList = new List<string>();
             stringList.Add(VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
-            Command command2 = VncHelper.CreateCommand("tool_radius_register", stringList);
-            command1.AddParameter(command2);
+            Command radiusRegisterCommand = VncHelper.CreateCommand("tool_radius_register", stringList);
+            g01Command.AddParameter(radiusRegisterCommand);
           }
-          if (!VncHelper.AddParameters(execContext, command1, parameters))
+          if (!VncHelper.AddParameters(execContext, g01Command, parameters))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandAddParameterError);
           SingleBlock singleBlock = new SingleBlock();
-          if (!singleBlock.AddCommand(command1))
+          if (!singleBlock.AddCommand(g01Command))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NCBlockAddCommandError);
           // A feed failure leaves the block unwritten and returns false.
           if (!VncHelper.AddFeedrate(vncContainer, execContext, singleBlock, ncMovement))
@@ -152,10 +152,10 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           if (toolRegister.PofId != "center" || toolRegister.VncId == activeTool.Number.ToString())
             return true;
           List<Command> commands = new List<Command>();
-          int result;
+          int registerIndex;
           // The register index must be an integer because it is added to the configured offset to
           // form a variable number.
-          if (!int.TryParse(toolRegister.VncId, out result))
+          if (!int.TryParse(toolRegister.VncId, out registerIndex))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.IntTryParseError);
           int registerNumberTipToCenter;
           // When the offset is missing from the configuration, the method returns false and
@@ -166,7 +166,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // Example: with an offset of 200, register 5 and tool 3, this writes ##205 = ##203 -
           // cornerRadius. The center register is derived from the tool's own register minus the
           // corner radius.
-          string parameterName = string.Format("##{0}", registerNumberTipToCenter + result);
+          string parameterName = string.Format("##{0}", registerNumberTipToCenter + registerIndex);
           string parameterValue = string.Format("##{0} - {1}", registerNumberTipToCenter + activeTool.Number, ConvertHelper.DoubleToString(activeTool.CornerRadius));
           Command command = VncHelper.CreateCommand("#", VncHelper.CreateVncNetParameterText(parameterName, parameterValue));
           commands.Add(command);
@@ -179,18 +179,18 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.VncContainerIsNull);
           if (execContext == null)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
-          Command command1 = VncHelper.CreateCommand("G00");
-          command1.AddParameter(VncHelper.CreateCommand("G91"));
-          Command command2 = WriterBase.CreateRtcpOnCommand();
+          Command g00Command = VncHelper.CreateCommand("G00");
+          g00Command.AddParameter(VncHelper.CreateCommand("G91"));
+          Command rtcpOnCommand = WriterBase.CreateRtcpOnCommand();
           // The length register comes from the first position of the active job, which must be an
           // INCOperation.
           execContext.Technology.ToolRegister = (execContext.ActiveJob as INCOperation).FirstPosition.Technology.ToolRegister;
-          command2.AddParameter(VncHelper.CreateVncNetParameterText("tool_length_register", execContext.Technology.ToolRegister.VncId));
-          command1.AddParameter(command2);
-          command1.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, "-0.01"));
+          rtcpOnCommand.AddParameter(VncHelper.CreateVncNetParameterText("tool_length_register", execContext.Technology.ToolRegister.VncId));
+          g00Command.AddParameter(rtcpOnCommand);
+          g00Command.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, "-0.01"));
           // RTCP state, feed and move mode are changed only after the activation block was
           // written. If that write fails, the context is left untouched.
-          if (!WriterBase.WriteCommandAsSingleBlock(vncContainer, command1))
+          if (!WriterBase.WriteCommandAsSingleBlock(vncContainer, g00Command))
             return false;
           execContext.Rtcp.State = NCRtcpState.ON;
           execContext.Technology.F.Value = double.MaxValue;
@@ -207,18 +207,18 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.VncContainerIsNull);
           if (execContext == null)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
-          Command command1 = VncHelper.CreateCommand("G90");
-          Command command2 = WriterBase.CreateRtcpOnCommand();
+          Command g90Command = VncHelper.CreateCommand("G90");
+          Command rtcpOnCommand = WriterBase.CreateRtcpOnCommand();
           execContext.Technology.ToolRegister = (execContext.ActiveJob as INCOperation).FirstPosition.Technology.ToolRegister;
-          command2.AddParameter(VncHelper.CreateVncNetParameterText("tool_length_register", execContext.Technology.ToolRegister.VncId));
-          command1.AddParameter(command2);
+          rtcpOnCommand.AddParameter(VncHelper.CreateVncNetParameterText("tool_length_register", execContext.Technology.ToolRegister.VncId));
+          g90Command.AddParameter(rtcpOnCommand);
           // Unlike the G91 variant, the state is switched before the block is written, so it is
           // already ON even when the write fails.
           execContext.Rtcp.State = NCRtcpState.ON;
           execContext.Technology.F.Value = double.MaxValue;
           RtcpSettings rtcpMillSetting = PropertyHelper.GetRtcpMillSetting(execContext) as RtcpSettings;
           PropertyHelper.SetSimultaneousMovementMode(execContext, rtcpMillSetting.MoveMode.ToString());
-          return WriterBase.WriteCommandAsSingleBlock(vncContainer, command1);
+          return WriterBase.WriteCommandAsSingleBlock(vncContainer, g90Command);
         }
 
         public static bool WriteRtcpOff(IVncContainer vncContainer, IExecContext execContext)
@@ -292,27 +292,27 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           parameters.Add(TransformHelper.CreateModeSpatial());
           parameters.Add(TransformHelper.CreateSequence("ZXZ"));
           parameters.Add(TransformHelper.CreateAngleReferenceIncremental());
-          string format1 = execContext.GetDoubleToStringConvertFormat(ConfigurationService.GetLinearAxisDecimals());
+          string linearFormat = execContext.GetDoubleToStringConvertFormat(ConfigurationService.GetLinearAxisDecimals());
           // The origin is taken from the translation column of the frame and rounded to the linear
           // axis decimals.
-          parameters.Add(VncHelper.CreateVncNetParameterText(execContext.X.Name + "0", CalcHelper.Round(frame[0, 3], ConfigurationService.GetLinearAxisDecimals(), format1)));
-          parameters.Add(VncHelper.CreateVncNetParameterText(execContext.Y.Name + "0", CalcHelper.Round(frame[1, 3], ConfigurationService.GetLinearAxisDecimals(), format1)));
-          parameters.Add(VncHelper.CreateVncNetParameterText(execContext.Z.Name + "0", CalcHelper.Round(frame[2, 3], ConfigurationService.GetLinearAxisDecimals(), format1)));
+          parameters.Add(VncHelper.CreateVncNetParameterText(execContext.X.Name + "0", CalcHelper.Round(frame[0, 3], ConfigurationService.GetLinearAxisDecimals(), linearFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText(execContext.Y.Name + "0", CalcHelper.Round(frame[1, 3], ConfigurationService.GetLinearAxisDecimals(), linearFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText(execContext.Z.Name + "0", CalcHelper.Round(frame[2, 3], ConfigurationService.GetLinearAxisDecimals(), linearFormat)));
           double angle1 = 0.0;
           double angle2 = 0.0;
           double angle3 = 0.0;
           // The angles are relative ZXZ angles, matching the sequence and incremental reference
           // added above.
           frame.ZXZAnglesRel(ref angle1, ref angle2, ref angle3);
-          int decimalsByKey = ConfigurationService.GetDecimalsByKey("spatialAngle");
-          string format2 = execContext.GetDoubleToStringConvertFormat(decimalsByKey);
+          int angleDecimals = ConfigurationService.GetDecimalsByKey("spatialAngle");
+          string angleFormat = execContext.GetDoubleToStringConvertFormat(angleDecimals);
           // When all three ZXZ angles lie within 0.0005 of zero, R3 is written as 360 instead of
           // 0. An unrotated frame therefore still emits a full-turn angle rather than three zeros.
           if (!CalcHelper.HasDelta(angle1, 0.0, 0.0005) && !CalcHelper.HasDelta(angle2, 0.0, 0.0005) && !CalcHelper.HasDelta(angle3, 0.0, 0.0005))
             angle3 = 360.0;
-          parameters.Add(VncHelper.CreateVncNetParameterText("R1", CalcHelper.Round(angle1, ConfigurationService.GetDecimalsByKey("spatialAngle"), format2)));
-          parameters.Add(VncHelper.CreateVncNetParameterText("R2", CalcHelper.Round(angle2, ConfigurationService.GetDecimalsByKey("spatialAngle"), format2)));
-          parameters.Add(VncHelper.CreateVncNetParameterText("R3", CalcHelper.Round(angle3, ConfigurationService.GetDecimalsByKey("spatialAngle"), format2)));
+          parameters.Add(VncHelper.CreateVncNetParameterText("R1", CalcHelper.Round(angle1, ConfigurationService.GetDecimalsByKey("spatialAngle"), angleFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText("R2", CalcHelper.Round(angle2, ConfigurationService.GetDecimalsByKey("spatialAngle"), angleFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText("R3", CalcHelper.Round(angle3, ConfigurationService.GetDecimalsByKey("spatialAngle"), angleFormat)));
           WriterFanucBase.G68_2_MoveModePrepare(execContext, settings, parameters);
           WriterFanucBase.G68_2_DirectionPrepare(execContext, settings, parameters);
           return TransformHelper.AddTransformToVNC(vncContainer, execContext, parameters);
@@ -362,15 +362,15 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // The direction sign compares the current rotary axis value with the configured vertex.
           // A value below the vertex gives '-', a value above gives '+'.
           INCParameter vertexRotaryAxis = NCListModelHelper.GetDirectionVertexRotaryAxis(execContext, settings.DirectionVertexAddress);
-          char ch = '0';
+          char direction = '0';
           if (vertexRotaryAxis.Value < settings.DirectionVertex)
-            ch = '-';
+            direction = '-';
           else if (vertexRotaryAxis.Value > settings.DirectionVertex)
-            ch = '+';
+            direction = '+';
           // When the value equals the vertex exactly, no direction parameter is added.
-          if (ch == '0')
+          if (direction == '0')
             return;
-          parameters.Add(TransformHelper.CreateDirection(ch));
+          parameters.Add(TransformHelper.CreateDirection(direction));
         }
 
         public static bool WriteDwellTime(
@@ -388,27 +388,27 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // appended. Index 0 holds the dwell value and index 1 holds the factor.
           if (commandParameters == null || commandParameters.Count < 3)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.CommandParametersMissing);
-          double num1 = ConvertHelper.TryParseStringToDouble(commandParameters[0].Value);
-          double num2 = ConvertHelper.TryParseStringToDouble(commandParameters[1].Value);
+          double dwellTime = ConvertHelper.TryParseStringToDouble(commandParameters[0].Value);
+          double factor = ConvertHelper.TryParseStringToDouble(commandParameters[1].Value);
           // In P mode the factor is forced to 1000 whatever the second parameter says. For
           // example, a dwell of 1.5 becomes 1500 and is written without a decimal point.
           if (mode == "P")
-            num2 = 1000.0;
-          int decimalsByKey = ConfigurationService.GetDecimalsByKey("Dwell");
+            factor = 1000.0;
+          int dwellDecimals = ConfigurationService.GetDecimalsByKey("Dwell");
           // The factor is applied only when it differs from 1 by more than the Dwell tolerance.
           // For example, a value of 2 with a factor of 60 gives 120, while a factor of 1 leaves
           // the value untouched.
-          if (CalcHelper.HasDelta(num2, 1.0, execContext.GetCompareToleranceByKey("Dwell")))
-            num1 *= num2;
+          if (CalcHelper.HasDelta(factor, 1.0, execContext.GetCompareToleranceByKey("Dwell")))
+            dwellTime *= factor;
           // Only the first parameter is rewritten. Its format depends on the mode: P uses the form
           // without a dot, any other mode uses the normal decimal form.
           if (mode == "P")
-            commandParameters[0].Value = ConvertHelper.DoubleToStringNoDot(num1, execContext.GetDoubleToStringConvertFormat(decimalsByKey));
+            commandParameters[0].Value = ConvertHelper.DoubleToStringNoDot(dwellTime, execContext.GetDoubleToStringConvertFormat(dwellDecimals));
           else
-            commandParameters[0].Value = ConvertHelper.DoubleToString(num1, execContext.GetDoubleToStringConvertFormat(decimalsByKey));
-          Command command1 = VncHelper.CreateCommand("dwell_time", commandParameters);
+            commandParameters[0].Value = ConvertHelper.DoubleToString(dwellTime, execContext.GetDoubleToStringConvertFormat(dwellDecimals));
+          Command dwellCommand = VncHelper.CreateCommand("dwell_time", commandParameters);
           SingleBlock singleBlock = new SingleBlock();
-          if (!singleBlock.AddCommand(command1))
+          if (!singleBlock.AddCommand(dwellCommand))
             throw new ArgumentException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.NCBlockAddCommandError);
           return vncContainer.AddBlock(singleBlock);
         }
