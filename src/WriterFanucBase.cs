@@ -75,9 +75,7 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             // happens only while 2D compensation is on, and it requires ActiveJob to be an
             // INCOperation.
             execContext.Technology.ToolRegister = (execContext.ActiveJob as INCOperation).FirstPosition.Technology.ToolRegister;
-            List<string> stringList = new List<string>();
-            stringList.Add(VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
-            Command radiusRegisterCommand = VncHelper.CreateCommand("tool_radius_register", stringList);
+            Command radiusRegisterCommand = VncHelper.CreateCommand("tool_radius_register", VncHelper.CreateVncNetParameterText("index", execContext.Technology.ToolRegister.VncId));
             g01Command.AddParameter(radiusRegisterCommand);
           }
           if (!VncHelper.AddParameters(execContext, g01Command, parameters))
@@ -100,7 +98,6 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.VncContainerIsNull);
           if (execContext == null)
             throw new ArgumentNullException(MethodBase.GetCurrentMethod().Name + Environment.NewLine + Strings.ExecContextIsNull);
-          List<Command> commands = new List<Command>();
           Command command = VncHelper.CreateCommand("G00");
           command.AddParameter(VncHelper.CreateCommand("G91"));
           command.AddParameter(VncHelper.CreateCommand("G43"));
@@ -109,11 +106,10 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // The Z move of -0.01 is incremental because G91 is active in its block. The G90 block
           // that follows restores absolute positioning for every later block.
           command.AddParameter(VncHelper.CreateVncNetParameterText(execContext.Z.Name, "-0.01"));
-          commands.Add(command);
           // Feed is set to double.MaxValue, a value no real feedrate equals. The stored feed
           // therefore no longer matches any feed that follows.
           execContext.Technology.F.Value = double.MaxValue;
-          if (!WriterBase.WriteCommandsToSingleBlock(vncContainer, commands))
+          if (!WriterBase.WriteCommandAsSingleBlock(vncContainer, command))
             return false;
           return WriterBase.WriteCommandAsSingleBlock(vncContainer, VncHelper.CreateCommand("G90"));
         }
@@ -310,9 +306,9 @@ namespace JALBETRA.PostProcessor.Controller.Fanuc
           // 0. An unrotated frame therefore still emits a full-turn angle rather than three zeros.
           if (!CalcHelper.HasDelta(angle1, 0.0, 0.0005) && !CalcHelper.HasDelta(angle2, 0.0, 0.0005) && !CalcHelper.HasDelta(angle3, 0.0, 0.0005))
             angle3 = 360.0;
-          parameters.Add(VncHelper.CreateVncNetParameterText("R1", CalcHelper.Round(angle1, ConfigurationService.GetDecimalsByKey("spatialAngle"), angleFormat)));
-          parameters.Add(VncHelper.CreateVncNetParameterText("R2", CalcHelper.Round(angle2, ConfigurationService.GetDecimalsByKey("spatialAngle"), angleFormat)));
-          parameters.Add(VncHelper.CreateVncNetParameterText("R3", CalcHelper.Round(angle3, ConfigurationService.GetDecimalsByKey("spatialAngle"), angleFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText("R1", CalcHelper.Round(angle1, angleDecimals, angleFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText("R2", CalcHelper.Round(angle2, angleDecimals, angleFormat)));
+          parameters.Add(VncHelper.CreateVncNetParameterText("R3", CalcHelper.Round(angle3, angleDecimals, angleFormat)));
           WriterFanucBase.G68_2_MoveModePrepare(execContext, settings, parameters);
           WriterFanucBase.G68_2_DirectionPrepare(execContext, settings, parameters);
           return TransformHelper.AddTransformToVNC(vncContainer, execContext, parameters);
