@@ -124,7 +124,7 @@ namespace NCListModelLib
         public NCTechnology(INCToolRegister toolRegister, double feed)
         {
             this.ToolRegister = toolRegister;
-            this.F = (INCParameter) new NCParameter("F", feed);
+            this.F = new NCParameter("F", feed);
         }
 
         public INCToolRegister ToolRegister { get; set; }
@@ -136,9 +136,9 @@ namespace NCListModelLib
     {
         protected NCMovement(double x, double y, double z, INCTechnology technology)
         {
-            this.X = (INCParameter) new NCParameter("X", x);
-            this.Y = (INCParameter) new NCParameter("Y", y);
-            this.Z = (INCParameter) new NCParameter("Z", z);
+            this.X = new NCParameter("X", x);
+            this.Y = new NCParameter("Y", y);
+            this.Z = new NCParameter("Z", z);
             this.Technology = technology;
         }
 

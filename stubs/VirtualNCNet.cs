@@ -21,12 +21,12 @@ namespace JALBETRA.VirtualMachining.VirtualNCNet
 
         public bool AddParameter(Entity parameter)
         {
-            return this.addParameter((object) parameter);
+            return this.addParameter(parameter);
         }
 
         public bool AddParameter(string parameterText)
         {
-            return this.addParameter((object) parameterText);
+            return this.addParameter(parameterText);
         }
 
         public override string ToString()

@@ -15,7 +15,7 @@ namespace JALBETRA.PostProcessor.Tests
     {
         private readonly NCToolRegister register = new NCToolRegister("center", "5");
         private readonly NCTechnology technology;
-        private readonly NCCommand toolRegisterCommand = new NCCommand() { Parameters = { (INCCommandParameter) new NCCommandParameter("VncId", "5") } };
+        private readonly NCCommand toolRegisterCommand = new NCCommand() { Parameters = { new NCCommandParameter("VncId", "5") } };
         private readonly NCCommand frameCommand = new NCCommand();
         private readonly NCOperation operation = new NCOperation();
         private readonly ExecContext execContext;
@@ -23,12 +23,12 @@ namespace JALBETRA.PostProcessor.Tests
 
         public WriterFanucBaseTests()
         {
-            this.technology = new NCTechnology((INCToolRegister) this.register, 1000.0);
-            this.operation.FirstPosition = (INCMovement) new NCG00(0.0, 0.0, 50.0, (INCTechnology) this.technology);
-            this.execContext = new ExecContext() { ActiveJob = (INCJob) this.operation, ActiveBlock = (INCBlock) this.operation.FirstPosition, ActiveTool = (INCTool) new NCMillingTool(3, 2.0) };
-            this.execContext.Technology.ToolRegister = (INCToolRegister) this.register;
-            this.execContext.Properties[PropertyHelper.RtcpMillSettingKey] = (object) new RtcpSettings() { MoveMode = RtcpMoveMode.Simultaneous };
-            this.execContext.Properties[PropertyHelper.NewFrameKey] = (object) this.frameCommand;
+            this.technology = new NCTechnology(this.register, 1000.0);
+            this.operation.FirstPosition = new NCG00(0.0, 0.0, 50.0, this.technology);
+            this.execContext = new ExecContext() { ActiveJob = this.operation, ActiveBlock = this.operation.FirstPosition, ActiveTool = new NCMillingTool(3, 2.0) };
+            this.execContext.Technology.ToolRegister = this.register;
+            this.execContext.Properties[PropertyHelper.RtcpMillSettingKey] = new RtcpSettings() { MoveMode = RtcpMoveMode.Simultaneous };
+            this.execContext.Properties[PropertyHelper.NewFrameKey] = this.frameCommand;
         }
 
         private List<string> written()
@@ -120,9 +120,9 @@ namespace JALBETRA.PostProcessor.Tests
 
         private bool writeFrame(WorkplaneCycle cycle, double angleX, double b)
         {
-            this.operation.Blocks.Add((INCBlock) this.frameCommand);
+            this.operation.Blocks.Add(this.frameCommand);
             NC5xG00 rotation = new NC5xG00(0.0, 0.0, 0.0, this.technology) { RotaryAxes = { new NCParameter("B", b), new NCParameter("C", 45.0) } };
-            this.operation.Blocks.Add((INCBlock) rotation);
+            this.operation.Blocks.Add(rotation);
             Matrix frame = new Matrix();
             frame[1, 1] = frame[2, 2] = Math.Cos(angleX * Math.PI / 180.0);
             frame[2, 1] = Math.Sin(angleX * Math.PI / 180.0);

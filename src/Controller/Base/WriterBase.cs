@@ -21,7 +21,7 @@ namespace JALBETRA.PostProcessor.Controller.Base
                 if (!singleBlock.AddCommand(command))
                     return false;
             }
-            return vncContainer.AddBlock((Block) singleBlock);
+            return vncContainer.AddBlock(singleBlock);
         }
 
         public static Command CreateRtcpOnCommand()

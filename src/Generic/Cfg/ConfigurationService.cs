@@ -35,7 +35,7 @@ namespace JALBETRA.PostProcessor.Generic.Cfg
         {
             value = 0;
             string text;
-            return this.values.TryGetValue(key, out text) && int.TryParse(text, NumberStyles.Integer, (IFormatProvider) CultureInfo.InvariantCulture, out value);
+            return this.values.TryGetValue(key, out text) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
 
         public static int GetDecimalsByKey(string key)

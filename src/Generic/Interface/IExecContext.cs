@@ -56,13 +56,13 @@ namespace JALBETRA.PostProcessor.Generic.Interface
 
     public class ExecContext : IExecContext
     {
-        public INCParameter X { get; } = (INCParameter) new NCParameter("X", 0.0);
+        public INCParameter X { get; } = new NCParameter("X", 0.0);
 
-        public INCParameter Y { get; } = (INCParameter) new NCParameter("Y", 0.0);
+        public INCParameter Y { get; } = new NCParameter("Y", 0.0);
 
-        public INCParameter Z { get; } = (INCParameter) new NCParameter("Z", 0.0);
+        public INCParameter Z { get; } = new NCParameter("Z", 0.0);
 
-        public INCTechnology Technology { get; } = (INCTechnology) new NCTechnology((INCToolRegister) null, 0.0);
+        public INCTechnology Technology { get; } = new NCTechnology(null, 0.0);
 
         public Compensation2DState Active2DCompState { get; } = new Compensation2DState();
 
@@ -88,7 +88,7 @@ namespace JALBETRA.PostProcessor.Generic.Interface
             if (!(movement is INC5xG00 rotation))
                 return;
             this.ClearRotaryAxisExecContext();
-            this.RotaryAxes.AddRange((IEnumerable<INCParameter>) rotation.RotaryAxes);
+            this.RotaryAxes.AddRange(rotation.RotaryAxes);
         }
 
         public void ClearRotaryAxisExecContext()
@@ -98,7 +98,7 @@ namespace JALBETRA.PostProcessor.Generic.Interface
 
         public void ClearToolRegisterExecContext()
         {
-            this.Technology.ToolRegister = (INCToolRegister) null;
+            this.Technology.ToolRegister = null;
         }
 
         public string GetDoubleToStringConvertFormat(int decimals)
@@ -115,7 +115,7 @@ namespace JALBETRA.PostProcessor.Generic.Interface
 
         public double GetCompareToleranceByKey(string key)
         {
-            return 0.5 * Math.Pow(10.0, (double) -ConfigurationService.GetDecimalsByKey(key));
+            return 0.5 * Math.Pow(10.0, -ConfigurationService.GetDecimalsByKey(key));
         }
     }
 }

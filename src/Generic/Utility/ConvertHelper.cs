@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 
 namespace JALBETRA.PostProcessor.Generic.Utility
@@ -7,12 +6,12 @@ namespace JALBETRA.PostProcessor.Generic.Utility
     {
         public static string DoubleToString(double value, string format)
         {
-            return value.ToString(format, (IFormatProvider) CultureInfo.InvariantCulture);
+            return value.ToString(format, CultureInfo.InvariantCulture);
         }
 
         public static string DoubleToString(double value)
         {
-            return value.ToString((IFormatProvider) CultureInfo.InvariantCulture);
+            return value.ToString(CultureInfo.InvariantCulture);
         }
 
         public static string DoubleToStringNoDot(double value, string format)
@@ -27,7 +26,7 @@ namespace JALBETRA.PostProcessor.Generic.Utility
         public static double TryParseStringToDouble(string text)
         {
             double value;
-            if (!double.TryParse(text, NumberStyles.Float, (IFormatProvider) CultureInfo.InvariantCulture, out value))
+            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 return 0.0;
             return value;
         }

@@ -17,7 +17,7 @@ namespace JALBETRA.PostProcessor.Generic.Utility
 
         public static void SetSimultaneousMovementMode(IExecContext execContext, string moveMode)
         {
-            execContext.Properties[PropertyHelper.SimultaneousMovementModeKey] = (object) moveMode;
+            execContext.Properties[PropertyHelper.SimultaneousMovementModeKey] = moveMode;
         }
 
         public static INCCommand GetNewFrame(IExecContext execContext)
@@ -27,7 +27,7 @@ namespace JALBETRA.PostProcessor.Generic.Utility
 
         public static void SetCurrentFrame(IExecContext execContext, INCCommand frame)
         {
-            execContext.Properties[PropertyHelper.CurrentFrameKey] = (object) frame;
+            execContext.Properties[PropertyHelper.CurrentFrameKey] = frame;
         }
 
         private static object getProperty(IExecContext execContext, string key)

@@ -32,7 +32,7 @@ namespace JALBETRA.PostProcessor.Generic.Utility
 
         public static Command CreateCommand(string name, List<INCCommandParameter> parameters)
         {
-            return VncHelper.CreateCommand(name, parameters.ConvertAll<string>((INCCommandParameter parameter) => VncHelper.CreateVncNetParameterText(parameter.Name, parameter.Value)));
+            return VncHelper.CreateCommand(name, parameters.ConvertAll(parameter => VncHelper.CreateVncNetParameterText(parameter.Name, parameter.Value)));
         }
 
         public static Command CreateComment(string text)
@@ -74,7 +74,7 @@ namespace JALBETRA.PostProcessor.Generic.Utility
                 name = "G41";
             else if (compensation.State == NCCompensation2DMode.RIGHT)
                 name = "G42";
-            command.AddParameter((Entity) VncHelper.CreateCommand(name));
+            command.AddParameter(VncHelper.CreateCommand(name));
             compensation.WrittenState = compensation.State;
         }
 
